@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class Company : MonoBehaviour {
+	
+	public Animator anim;
+	private AudioSource adu;
+	private AudioClip fire;
+	public GameObject muzzlePosition;
+	public int fired;
+	public int x;
+	public float y;
+	
+	void Start () {
+
+		adu = GetComponent<AudioSource>();
+		fire = Resources.Load("AK47") as AudioClip;
+		// x is 3 to 6 shots before a reload and y is 6 to 12 seconds before firing starts, both
+		// integers.
+		x = Random.Range(3, 7);
+		y = Random.Range(6, 13);
+		Invoke ("StartFirning", y);
+		
+	}
+	
+	/// <summary>
+	/// Called by an animation event; when no enemies remain it stops the firing loop instead of
+	/// shooting.
+	/// </summary>
+	public void FireMoment(){
+		if(Actions.deadCounter == 0)
+			anim.SetBool("Firing", false);
+		else{
+			print("FireMoment");
+			adu.PlayOneShot(fire);
+			GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
+			obj.transform.parent = muzzlePosition.transform;
+			obj.transform.localPosition = new Vector3(0,0,0);
+			Vector3 temp = new Vector3(0,0,270);
+			obj.transform.localEulerAngles = temp;
+			Invoke("MuzzleDestroy", 0.15f);
+			fired++;
+			// Resetting fired here makes the reload repeat every x shots.
+			if(fired == x){
+				fired = 0;
+				anim.SetBool("Reload", true);
+			}
+		}
+	}
+	
+	public void ReloadFalse(){
+		anim.SetBool("Reload", false);
+	}
+	
+	public void StartFirning(){
+		anim.SetBool("Firing", true);
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// It has no members, so attaching it adds no behaviour.
+/// </summary>
+public class LookAtCourt : MonoBehaviour 
+{
+
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Multires : MonoBehaviour
+{
+	float x;
+	float y;
+	SpriteRenderer render;
+	/// <summary>
+	/// Scales the x size and x position by 0.6 times the screen aspect. Example: 1280x720 gives 0.6
+	/// × 1.778 ≈ 1.067.
+	/// </summary>
+	void Start () 
+	{
+		this.x = 800f;
+		this.y = 480f;
+		float horizontalScreen = Screen.width;
+		float verticalScreen = Screen.height;
+		Screen.orientation = ScreenOrientation.Landscape;
+		render = gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>() as SpriteRenderer;
+		Vector3 screen = Camera.main.WorldToScreenPoint(render.transform.localScale);
+		float pandaX = this.transform.localScale.x;
+		float pandaY = this.transform.localScale.y;
+		float x = (pandaX*480.0f/800.0f) *(horizontalScreen/verticalScreen);
+		float y = (pandaY*800.0f/480.0f) *(horizontalScreen/verticalScreen);
+		this.transform.localScale = new Vector3 (x, this.transform.localScale.y, this.transform.localScale.z);
+		float pos = (this.transform.localPosition.x*480.0f/800.0f)*(horizontalScreen/verticalScreen);
+		this.transform.localPosition = new Vector3 (pos, this.transform.localPosition.y, this.transform.localPosition.z);
+
+	}
+}
