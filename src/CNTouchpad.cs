@@ -58,4 +58,12 @@ public class CNTouchpad : CNAbstractController
         // Stored so each move reports the step since the previous one, not the whole drag.
         PreviousPosition = iWorldPosition;
     }
+
+    // hands each move, and the zero when the finger lifts, on to the stick axes that Controler reads
+    protected override void OnControllerMoved(Vector2 input)
+    {
+        PlayerPrefs.SetFloat("xaxis", input.x);
+        PlayerPrefs.SetFloat("yaxis", input.y);
+        base.OnControllerMoved(input);
+    }
 }
