@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		/// <summary>Turns current toward target by at most maxRadiansDelta, its length by at most maxMagnitudeDelta.</summary>
@@ -167,6 +166,5 @@ namespace UnityEngine
 		public static void InitState(int seed) => source = new System.Random(seed);
 		/// <summary>The top is left out.</summary>
 		public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
-		public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
 	}
 }
