@@ -170,7 +170,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleToFit }
 
 	/// <summary>The renderer's stand-in: draws nothing.</summary>
 	public static class GUI

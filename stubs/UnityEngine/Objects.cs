@@ -170,7 +170,7 @@ namespace UnityEngine
 		public Transform GetChild(int index) => children[index];
 
 		/// <summary>Moves this transform under parent, keeping its world pose when asked.</summary>
-		public void SetParent(Transform parent, bool worldPositionStays)
+		internal void SetParent(Transform parent, bool worldPositionStays)
 		{
 			Vector3 pos = position;
 			Quaternion rot = rotation;
@@ -201,12 +201,12 @@ namespace UnityEngine
 		public Vector3 forward => rotation * Vector3.forward;
 		internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
-		public Vector3 TransformPoint(Vector3 point)
+		internal Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);
 			return parent == null ? local : parent.TransformPoint(local);
 		}
-		public Vector3 InverseTransformPoint(Vector3 point)
+		internal Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 inParent = parent == null ? point : parent.InverseTransformPoint(point);
 			Vector3 d = Quaternion.Inverse(localRotation) * (inParent - localPosition);

@@ -48,7 +48,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
+		internal static float time { get; set; }
 		public static float timeScale { get; set; } = 1f;
 	}
 

@@ -30,10 +30,10 @@ namespace UnityEngine
 			float m = magnitude;
 			this = m > 1e-5f ? this / m : zero;
 		}
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-		public static Vector3 Cross(Vector3 a, Vector3 b) =>
+		internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		internal static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		/// <summary>Turns current toward target by at most maxRadiansDelta, its length by at most maxMagnitudeDelta.</summary>
 		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
@@ -52,7 +52,7 @@ namespace UnityEngine
 			var turn = new Quaternion(N.Quaternion.CreateFromAxisAngle(axis.normalized.n, maxRadiansDelta));
 			return (turn * a) * length;
 		}
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
+		internal static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
 		{
 			Vector3 d = target - current;
 			float m = d.magnitude;
@@ -82,7 +82,7 @@ namespace UnityEngine
 		public static Quaternion Euler(float x, float y, float z) =>
 			new Quaternion(N.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-		public static Quaternion AngleAxis(float angle, Vector3 axis) =>
+		internal static Quaternion AngleAxis(float angle, Vector3 axis) =>
 			new Quaternion(N.Quaternion.CreateFromAxisAngle(axis.normalized.n, angle * Mathf.Deg2Rad));
 
 		public Vector3 eulerAngles
@@ -124,7 +124,7 @@ namespace UnityEngine
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) =>
 			new Quaternion(N.Quaternion.Slerp(a.n, b.n, Mathf.Clamp01(t)));
-		public static Quaternion Inverse(Quaternion q) => new Quaternion(N.Quaternion.Inverse(q.n));
+		internal static Quaternion Inverse(Quaternion q) => new Quaternion(N.Quaternion.Inverse(q.n));
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(N.Quaternion.Multiply(a.n, b.n));
 		public static Vector3 operator *(Quaternion q, Vector3 v) => new Vector3(N.Vector3.Transform(v.n, q.n));
 	}
@@ -134,9 +134,9 @@ namespace UnityEngine
 		public const float Deg2Rad = (float)(Math.PI / 180);
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-		public static float Clamp01(float value) => Clamp(value, 0, 1);
+		internal static float Clamp01(float value) => Clamp(value, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0, length);
+		internal static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0, length);
 		public static float LerpAngle(float a, float b, float t)
 		{
 			float delta = Repeat(b - a, 360);
