@@ -4,7 +4,7 @@ using EVP;
 
 /// <summary>
 /// Player van controller for crashes, route triggers, gate and barrier animations, and the end of a
-/// run. Scene objects are found by name in Start, so renaming "Directional Light", "Ware House" or
+/// run. Scene objects are found by name in Start, so renaming "Directional light", "Ware House" or
 /// "Canvas" breaks it.
 /// </summary>
 public class Crash : MonoBehaviour {
@@ -42,7 +42,7 @@ public class Crash : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		flag = false;
-		directionalLight = GameObject.Find ("Directional Light");
+		directionalLight = GameObject.Find ("Directional light");
 		wareHouse = GameObject.Find ("Ware House");
 		gameObject.AddComponent<AudioSource>();
 		aud = transform.GetComponent<AudioSource>();

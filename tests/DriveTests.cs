@@ -11,7 +11,7 @@ public class DriveTests : Host
 		canvas = Canvas();
 		for (int i = 0; i < 5; i++)
 			Child(canvas, i).SetActive(true);
-		Make("Directional Light").AddComponent<Light>();
+		Make("Directional light").AddComponent<Light>();
 		Make("Ware House");
 		var o = Make("White She");
 		o.AddComponent<Rigidbody>();
@@ -41,7 +41,7 @@ public class DriveTests : Host
 	}
 
 	static bool Paused(Crash van) => van.GetComponent<Rigidbody>().isKinematic;
-	static float Light() => GameObject.Find("Directional Light").GetComponent<Light>().intensity;
+	static float Light() => GameObject.Find("Directional light").GetComponent<Light>().intensity;
 
 	[Fact]
 	public void J23_The_van_marks_its_path_works_the_gates_hands_over_the_prisoner_and_is_ambushed()
