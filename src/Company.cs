@@ -55,4 +55,9 @@ public class Company : MonoBehaviour {
 		anim.SetBool("Firing", true);
 	}
 	
+	void MuzzleDestroy(){
+		print("Muzzle Destroy");
+		Destroy(muzzlePosition.transform.GetChild(0).gameObject);
+	}
+	
 }

@@ -311,10 +311,17 @@ public class FightTests : Host
 		Assert.True(escort.anim.GetBool("Reload"));
 		Assert.Equal(escort.x, escort.muzzlePosition.transform.childCount);
 		Assert.Equal("Rifle(Clone)", escort.muzzlePosition.transform.GetChild(0).name);
+		Seconds(0.2f);
+		Assert.Equal(0, escort.muzzlePosition.transform.childCount);
+		var police = Police();
+		escort.FireMoment();
+		police.FireMoment();
+		Seconds(0.2f);
+		Assert.Null(GameObject.Find("Rifle(Clone)"));
 		Actions.deadCounter = 0;
 		escort.FireMoment();
 		Assert.False(escort.anim.GetBool("Firing"));
-		Assert.Equal(escort.x, o.GetComponent<AudioSource>().OneShots.Count);
+		Assert.Equal(escort.x + 1, o.GetComponent<AudioSource>().OneShots.Count);
 	}
 
 	[Fact]
