@@ -44,7 +44,7 @@ public class Actions : MonoBehaviour
     void Update() 
     {
         //В случае, если наш враг ходит - это отдельная морзунка, которая ходит по полю в режиме подхода, бега и т.д.
-        if ((gameObject.name == "ContractKiller 4" || gameObject.name == "ContractKiller 5") && triggerStance == false)
+        if ((gameObject.name == "ContractKiller 4" || gameObject.name == "ContractKiller 5") && triggerStance == false && life > 0)
             RunO();
 
         if(isAliveE && trigger)
@@ -61,11 +61,12 @@ public class Actions : MonoBehaviour
     	}
 
         // Runs every frame while life is at or below zero; Dead guards itself so it acts only
-        // once.
+        // once, and the dead enemy neither fires nor walks.
         if (life <= 0)
         {
             Dead(); //Вызываем метод смерти
             isAliveE = false;
+            return;
         }
 
         //Стрельба только в случае, если триггер слоя игрока пересекается с триггером врага - отрезки случайного промежутка. Если нет - останавливается и оглядывается

@@ -80,6 +80,11 @@ public class AimPoint : MonoBehaviour {
 				PlayerPrefs.SetString("CurrentEnemy", null);
 			}
 		}
+		else{
+			active = false;
+			currentEnemy = null;
+			PlayerPrefs.SetString("CurrentEnemy", null);
+		}
 		Vector3 fwd2 = cam.transform.GetChild(0).transform.TransformDirection(Vector3.forward) * 29;
 		Debug.DrawRay(cam.transform.GetChild(0).transform.position, fwd2, Color.red);
 		if(hit.collider != null)

@@ -76,10 +76,10 @@ public class GameOver : MonoBehaviour
 	}
 	public void MainMenu()
 	{
+		tun ();
 		// The guard keeps GetChild(0) from throwing when adCamera has no children.
 		if(adCamera.transform.childCount != 0)
 		{
-			tun ();
 			adCamera.transform.GetChild(0).gameObject.SetActive(false);	
 		}
 		loading.SetActive(true);

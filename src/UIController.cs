@@ -253,18 +253,18 @@ public class UIController : MonoBehaviour {
 
 	{
 		
-		// Tilt inside ±0.1 is a dead zone and zeroes steering. Beyond it the raw reading is
-		// stored, e.g. 0.35 gives steer 0.35.
+		// Tilt inside ±0.1 is a dead zone and zeroes steering. Beyond it the reading is stored,
+		// capped at ±1, e.g. 0.35 gives steer 0.35.
 		if(Input.acceleration.x>0.1)
 		{
 			turn = Input.acceleration.x;
-			Mathf.Clamp(turn, 0.1f, 1f);
+			turn = Mathf.Clamp(turn, 0.1f, 1f);
 		PlayerPrefs.SetFloat("steer", turn);
 		}
 		else if(Input.acceleration.x< -0.1)
 		{
 			turn = Input.acceleration.x;
-			Mathf.Clamp(turn, -0.1f, -1f);
+			turn = Mathf.Clamp(turn, -1f, -0.1f);
 		PlayerPrefs.SetFloat("steer", turn);
 		}
 		

@@ -254,10 +254,11 @@ public class FightTests : Host
 			Assert.NotEqual(last, last = shooter.GetComponent<Animator>().GetInteger("DamageID"));
 		}
 
+		Touch(shooter, "OnTriggerEnter", police.gameObject);
 		shooter.life = 0;
 		Frame(2);
 		Assert.Equal(1, Actions.deadCounter);
-		Assert.False(shooter.isAliveE || On(Child(canvas, 10)));
+		Assert.False(shooter.isAliveE || On(Child(canvas, 10)) || Firing(shooter));
 		walker.life = 0;
 		Frame();
 		Assert.Equal(0, Actions.deadCounter);
