@@ -8,7 +8,7 @@ public class Actions : MonoBehaviour
     private Animator animator;
     private float speed = 50; //Скорость поворота
     private GameObject fireMuzzlePosition;
-    public AudioSource adu;                         //Источник звуков стрельбы
+    public AudioSource aud;                         //Источник звуков стрельбы
     public AudioClip fire;                          // Звук стрельбы
     private GameObject temp; // зеленый шар - вспышка дула
     public Controler policeControler;
@@ -28,8 +28,8 @@ public class Actions : MonoBehaviour
     void Awake()
     {
         animator = GetComponent<Animator>(); // Присваиваем объекту класса Animator необходимый тип анимации
-        // Adds a new source, replacing whatever was assigned to adu in the Inspector.
-        adu = gameObject.AddComponent<AudioSource>(); // Получаем источник звука
+        // Adds a new source, replacing whatever was assigned to aud in the Inspector.
+        aud = gameObject.AddComponent<AudioSource>(); // Получаем источник звука
         fire = Resources.Load("AK47") as AudioClip; //Получаем звук стрельбы для противника
     }
 
@@ -234,7 +234,7 @@ public class Actions : MonoBehaviour
     public void FireMoment() //Анимирование огня - момент вспышки
     {
         print("FireMoment");
-        adu.PlayOneShot(fire); //Звук огня
+        aud.PlayOneShot(fire); //Звук огня
         //Огонь изображается зеленым шаром - вспышка из дула огнестрельного оружия
         temp = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         // The flash becomes a child of the muzzle's grandchild; 0.15 s after each shot,

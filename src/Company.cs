@@ -3,7 +3,7 @@ using UnityEngine;
 public class Company : MonoBehaviour {
 	
 	public Animator anim;
-	private AudioSource adu;
+	private AudioSource aud;
 	private AudioClip fire;
 	public GameObject muzzlePosition;
 	public int fired;
@@ -12,7 +12,7 @@ public class Company : MonoBehaviour {
 	
 	void Start () {
 
-		adu = GetComponent<AudioSource>();
+		aud = GetComponent<AudioSource>();
 		fire = Resources.Load("AK47") as AudioClip;
 		// x is 3 to 6 shots before a reload and y is 6 to 12 seconds before firing starts, both
 		// integers.
@@ -31,7 +31,7 @@ public class Company : MonoBehaviour {
 			anim.SetBool("Firing", false);
 		else{
 			print("FireMoment");
-			adu.PlayOneShot(fire);
+			aud.PlayOneShot(fire);
 			GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 			obj.transform.parent = muzzlePosition.transform;
 			obj.transform.localPosition = new Vector3(0,0,0);

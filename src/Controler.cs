@@ -3,7 +3,7 @@ using UnityEngine;
 public class Controler : MonoBehaviour {
 	
 	public Animator anim;
-	public AudioSource adu;
+	public AudioSource aud;
 	public AudioClip fire;
 	public AudioClip run;
 	public AudioClip hit;
@@ -41,10 +41,10 @@ public class Controler : MonoBehaviour {
 		lifeRatio = PlayerPrefs.GetInt("Life")/3;
 		
 		anim = gameObject.GetComponent<Animator>();
-		adu = gameObject.AddComponent<AudioSource>();
+		aud = gameObject.AddComponent<AudioSource>();
 		fire = Resources.Load("AK47") as AudioClip;
 		run = Resources.Load("run") as AudioClip;
-		adu.clip = run;
+		aud.clip = run;
 		muzzlePosition = GameObject.FindGameObjectWithTag("Fire Muzzle Point");
 		canvas = GameObject.Find("Canvas");
 
@@ -114,7 +114,7 @@ public class Controler : MonoBehaviour {
 		
 		// itration keeps the death ragdoll and game over from being triggered more than once.
 		if(life <= 0 && itration == 0){
-			adu.PlayOneShot(hit);
+			aud.PlayOneShot(hit);
 			// Deactivating stops this Update, but Invoke still runs on an inactive object, so the
 			// scene load still happens.
 			gameObject.SetActive(false);
@@ -134,7 +134,7 @@ public class Controler : MonoBehaviour {
 			if(b1 == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.5f);
-				adu.PlayOneShot(hit);
+				aud.PlayOneShot(hit);
 				xchild = Random.Range(0,3);
 				// Swaps the first active support unit's child 0 for child 1 within each pair, 0 or
 				// 1 and then 2 or 3.
@@ -162,7 +162,7 @@ public class Controler : MonoBehaviour {
 			if(b2 == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.5f);
-				adu.PlayOneShot(hit);
+				aud.PlayOneShot(hit);
 				if(support.transform.GetChild(0).transform.GetChild(0).gameObject.activeInHierarchy){
 					support.transform.GetChild(0).transform.GetChild(0).gameObject.SetActive(false);
 					support.transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
@@ -185,7 +185,7 @@ public class Controler : MonoBehaviour {
 			if(b3 == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.25f);
-				adu.PlayOneShot(hit);
+				aud.PlayOneShot(hit);
 				b3 = 1;
 			}
 		}
@@ -219,7 +219,7 @@ public class Controler : MonoBehaviour {
 	/// </summary>
 	public void FireMoment(){
 		print("FireMoment");
-		adu.PlayOneShot(fire);
+		aud.PlayOneShot(fire);
 		GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 		obj.transform.parent = muzzlePosition.transform;
 		obj.transform.localPosition = new Vector3(0,0,0);
@@ -230,7 +230,7 @@ public class Controler : MonoBehaviour {
 	}
 	public void FireMomentRunning(){
 		print("FireMomentRunning");
-		adu.PlayOneShot(fire);
+		aud.PlayOneShot(fire);
 		GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 		obj.transform.parent = muzzlePosition.transform;
 		obj.transform.localPosition = new Vector3(0,0,0);
@@ -241,7 +241,7 @@ public class Controler : MonoBehaviour {
 	}
 	public void RunningSoundMoment(){
 		print("RunningSoundMoment");
-		adu.PlayOneShot(run);
+		aud.PlayOneShot(run);
 	}
 	
 	void MuzzleDestroy(){

@@ -71,7 +71,7 @@ public class FightTests : Host
 	public void Each_third_of_life_lost_hides_a_bar_segment_bleeds_and_swaps_the_support_once()
 	{
 		var police = Police();
-		var sounds = police.adu.OneShots;
+		var sounds = police.aud.OneShots;
 		bool[] Bar() => Enumerable.Range(0, 3).Select(i => On(Child(police.lifeBar, i))).ToArray();
 		int[] Swapped() => Enumerable.Range(0, 4).Where(i => On(Child(support, i, 1))).ToArray();
 		police.life = 29;
@@ -239,7 +239,7 @@ public class FightTests : Host
 		shooter.gameObject.SendMessage("FireMoment");
 		var flashes = Child(shooter.gameObject, 2, 2, 0, 0, 1, 0, 0, 0, 4, 0, 0);
 		Assert.Equal("Gun(Clone)", flashes.transform.GetChild(0).name);
-		Assert.Single(shooter.adu.OneShots);
+		Assert.Single(shooter.aud.OneShots);
 		Assert.Equal(9, police.life);
 		Seconds(0.2f);
 		Assert.Equal(0, flashes.transform.childCount);
