@@ -10,7 +10,7 @@ public class Actions : MonoBehaviour
     private GameObject fireMuzzlePosition;
     public AudioSource aud;                         //Источник звуков стрельбы
     public AudioClip fire;                          // Звук стрельбы
-    private GameObject temp; // зеленый шар - вспышка дула
+    private GameObject muzzleFlash; // зеленый шар - вспышка дула
     public Controler policeControler;
     public GameObject police;
     public float life;
@@ -19,9 +19,9 @@ public class Actions : MonoBehaviour
     public bool trigger;
     public bool triggerStance;
     private float time;
-    private int itration;
+    private int deathCount;
     public static int deadCounter;
-    private int thread;
+    private int shotsFired;
     private int lastDamageAnimation = -1;
     private const int countOfDamageAnimations = 3;
 
@@ -73,8 +73,8 @@ public class Actions : MonoBehaviour
     	if(trigger == true)	
             {
                 // The burst limit is drawn anew each frame from 3 to 6, because the upper bound is
-                // exclusive; thread counts the shots made in FireMoment.
-                if (thread <= Random.Range(3,7))
+                // exclusive; shotsFired counts the shots made in FireMoment.
+                if (shotsFired <= Random.Range(3,7))
                 {
                     if (policeControler.life > 0)
                     {
@@ -94,7 +94,7 @@ public class Actions : MonoBehaviour
                     // After 5 s of idle time the shot count resets and a new burst starts.
                     if (time >= 5f)
                     {
-                        thread = 0;
+                        shotsFired = 0;
                         time = 0f;
                     }
                 }
@@ -204,8 +204,8 @@ public class Actions : MonoBehaviour
 
     public void Dead()
     {
-        // itration makes the enemy count drop only once per enemy.
-        if (itration == 0)
+        // deathCount makes the enemy count drop only once per enemy.
+        if (deathCount == 0)
         {
             animator.SetTrigger("isDead");
             animator.SetBool("Firing", false);
@@ -214,7 +214,7 @@ public class Actions : MonoBehaviour
             // deadCounter is static and shared by all enemies; it must start at the enemy count so
             // the victory check fires on the last death.
             deadCounter--; //Уменьшаем количество оставшихся врагов
-            itration++;
+            deathCount++;
 
             if(deadCounter <= 0)
             {
@@ -236,19 +236,19 @@ public class Actions : MonoBehaviour
         print("FireMoment");
         aud.PlayOneShot(fire); //Звук огня
         //Огонь изображается зеленым шаром - вспышка из дула огнестрельного оружия
-        temp = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        muzzleFlash = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         // The flash becomes a child of the muzzle's grandchild; 0.15 s after each shot,
         // MuzzleDestroy removes that node's first child, which is the oldest flash.
-        temp.transform.parent = fireMuzzlePosition.transform.GetChild(0).transform.GetChild(0);
-        temp.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        muzzleFlash.transform.parent = fireMuzzlePosition.transform.GetChild(0).transform.GetChild(0);
+        muzzleFlash.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
         Vector3 rotation = new Vector3(0, 180, 0);
-        temp.transform.localEulerAngles = rotation;
+        muzzleFlash.transform.localEulerAngles = rotation;
 
         //Удаление вспышки (зеленый шар) спустя определенное время
         Invoke("MuzzleDestroy", 0.15f);
 
         //Общее кол-во единиц огня = кол-ву выстрелов по игроку
-        thread++;
+        shotsFired++;
 
         //Если полицейский жив - от его жизни отнимается единица
         if (isAliveE)

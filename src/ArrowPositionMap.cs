@@ -11,7 +11,7 @@ public class ArrowPositionMap : MonoBehaviour {
 	public Transform hummer;
 	public Transform black;
 	private Transform court;
-	private Transform cout2;
+	private Transform court2;
 	private Transform jail;
 	public bool flag;
 	public int i;
@@ -32,12 +32,12 @@ public class ArrowPositionMap : MonoBehaviour {
 			currentcar = black;
 		}
 	court = GameObject.Find("Neon Parking Path Court").transform;
-	cout2 = GameObject.Find("Neon Parking Path Court 1").transform;
+	court2 = GameObject.Find("Neon Parking Path Court 1").transform;
 	jail = GameObject.Find("Neon Parking Path Jail").transform;
 	// These lookups must run while the paths are still active, because GameObject.Find skips
 	// inactive objects.
 	court.gameObject.SetActive(false);
-	cout2.gameObject.SetActive(false);
+	court2.gameObject.SetActive(false);
 	}
 	
 	
@@ -52,7 +52,7 @@ public class ArrowPositionMap : MonoBehaviour {
 		// i makes the reveal happen once even though flag is checked every frame.
 		if(i == 0){
 			if(y == 0)
-				cout2.gameObject.SetActive(true);
+				court2.gameObject.SetActive(true);
 			else
 				court.gameObject.SetActive(true);
 			i++;

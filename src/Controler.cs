@@ -17,11 +17,11 @@ public class Controler : MonoBehaviour {
 	public float speedRotateAngle;
 	public float speedRotateAngleA;
 	private float lifeRatio;
-	private float b1;
-	private float b2;
-	private float b3;
+	private float thresholdOneShown;
+	private float thresholdTwoShown;
+	private float lifeGoneShown;
 	public float life;
-	private int itration;
+	private int deathCount;
 	private int xchild;
 	
 	private GameObject muzzlePosition;
@@ -112,15 +112,15 @@ public class Controler : MonoBehaviour {
 			anim.SetBool("Fire", false);
 		
 		
-		// itration keeps the death ragdoll and game over from being triggered more than once.
-		if(life <= 0 && itration == 0){
+		// deathCount keeps the death ragdoll and game over from being triggered more than once.
+		if(life <= 0 && deathCount == 0){
 			aud.PlayOneShot(hit);
 			// Deactivating stops this Update, but Invoke still runs on an inactive object, so the
 			// scene load still happens.
 			gameObject.SetActive(false);
 			GameObject obj = Instantiate(Resources.Load("Marine_troop Ragdoll"), transform.position, transform.rotation) as GameObject;
 			canvas.transform.GetChild (5).gameObject.SetActive(false);
-			itration ++;
+			deathCount ++;
 			print ("Police life 0 Game Object");
 			Invoke("LoadGameOverPower", 2.5f);
 		}
@@ -129,9 +129,9 @@ public class Controler : MonoBehaviour {
 		// segment is hidden.
 		if(life < lifeRatio + lifeRatio + lifeRatio){
 			lifeBar.transform.GetChild(2).gameObject.SetActive(false);
-			// b1 makes the blood, sound and ally swap happen once per threshold instead of every
-			// frame.
-			if(b1 == 0){
+			// thresholdOneShown makes the blood, sound and ally swap happen once per threshold
+			// instead of every frame.
+			if(thresholdOneShown == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.5f);
 				aud.PlayOneShot(hit);
@@ -153,13 +153,13 @@ public class Controler : MonoBehaviour {
 					support.transform.GetChild(3).transform.GetChild(1).gameObject.SetActive(true);
 				}
 				
-				b1 = 1;
+				thresholdOneShown = 1;
 			}
 		}
 		// Threshold two: below two segments, for example below 66 with Life 100.
 		if(life < lifeRatio + lifeRatio){
 			lifeBar.transform.GetChild(1).gameObject.SetActive(false);
-			if(b2 == 0){
+			if(thresholdTwoShown == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.5f);
 				aud.PlayOneShot(hit);
@@ -177,16 +177,16 @@ public class Controler : MonoBehaviour {
 					support.transform.GetChild(3).transform.GetChild(0).gameObject.SetActive(false);
 					support.transform.GetChild(3).transform.GetChild(1).gameObject.SetActive(true);
 				}
-				b2 = 1;
+				thresholdTwoShown = 1;
 			}
 		}
 		if(life <= 0){
 			lifeBar.transform.GetChild(0).gameObject.SetActive(false);
-			if(b3 == 0){
+			if(lifeGoneShown == 0){
 				blood.SetActive(true);
 				Invoke ("StopBlood", 0.25f);
 				aud.PlayOneShot(hit);
-				b3 = 1;
+				lifeGoneShown = 1;
 			}
 		}
 	}

@@ -27,7 +27,7 @@ public class Crash : MonoBehaviour {
 	public GameObject patches;
 	public GameObject roadBarriers;
 	public GameObject[] barriers;
-	GameObject car;
+	GameObject path;
 	GameObject canvas;
 	GameObject wareHouse;
 	GameObject directionalLight;
@@ -117,7 +117,7 @@ public class Crash : MonoBehaviour {
 			// Started by string name so OnTriggerExit can stop it by the same name; leaving the
 			// path within 3 seconds cancels the marker.
 			StartCoroutine("ActiveTrigger");
-			car=col.gameObject;
+			path=col.gameObject;
 		}
 
 		if (col.gameObject.tag == "EndPoint")
@@ -149,7 +149,7 @@ public class Crash : MonoBehaviour {
 		if (col.gameObject.name == "Neon Parking Path Jail")
 		{
 			StartCoroutine("ActiveTriggerJail");
-			car=col.gameObject;
+			path=col.gameObject;
 		}
 		if (col.gameObject.tag == "End Point Jail")
 		{
@@ -160,9 +160,9 @@ public class Crash : MonoBehaviour {
 			convict.SetActive (true);
 			convict.GetComponent<Animator> ().SetFloat ("Convict Speed", 0.499f);
 			StopCoroutine ("ActiveTriggerJail");
-			// Destroys the jail path object saved in car. If the van arrives without having
-			// touched that path, car is null or still the court path.
-			Destroy(car);
+			// Destroys the saved jail path. If the van arrives without having touched that path,
+			// path is null or still the court path.
+			Destroy(path);
 			patches.SetActive (false);
 			// The road barriers come on only once, and the single barriers in the array are hidden
 			// while they are on.
@@ -223,14 +223,14 @@ public class Crash : MonoBehaviour {
 		yield return new WaitForSeconds(3);
 		// Child 4 of the path object must be its marker; it appears only after the van has stayed
 		// inside for 3 seconds.
-		car.transform.GetChild(4).gameObject.SetActive(true);
+		path.transform.GetChild(4).gameObject.SetActive(true);
 	}
 	IEnumerator ActiveTriggerJail()
 	{
 		yield return new WaitForSeconds(3);
 		if(jailPathCount==0)
 		{
-			car.transform.GetChild(4).gameObject.SetActive(true);
+			path.transform.GetChild(4).gameObject.SetActive(true);
 			StopCoroutine("ActiveTriggerJail");
 			jailPathCount++;
 		}

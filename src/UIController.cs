@@ -15,7 +15,7 @@ using UnityEngine.Events;
 /// </summary>
 public class UIController : MonoBehaviour {
 
-	private GameObject tempCar;
+	private GameObject dummyCar;
 	private GameObject canvas;
 	public GameObject police;
 	public GameObject enemyCar;
@@ -291,13 +291,13 @@ public class UIController : MonoBehaviour {
 	{
 		directionalLight.GetComponent<Light>().intensity = 2.0f;
 
-		tempCar = GameObject.FindGameObjectWithTag("Dummy Car");
+		dummyCar = GameObject.FindGameObjectWithTag("Dummy Car");
 
-		tempCar.transform.position = GameObject.Find("Fight Place").transform.position;
-		tempCar.transform.rotation = GameObject.Find("Fight Place").transform.rotation;
-		tempCar.GetComponent<Traffic>().enabled = false;
+		dummyCar.transform.position = GameObject.Find("Fight Place").transform.position;
+		dummyCar.transform.rotation = GameObject.Find("Fight Place").transform.rotation;
+		dummyCar.GetComponent<Traffic>().enabled = false;
 		 police.SetActive(true);
-		 tempCar.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY;
+		 dummyCar.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY;
 
 		 Destroy(dummyCarCamera);
 		canvas.transform.GetChild(11).gameObject.SetActive(false);
