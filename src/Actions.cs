@@ -241,8 +241,7 @@ public class Actions : MonoBehaviour
         // MuzzleDestroy removes that node's first child, which is the oldest flash.
         muzzleFlash.transform.parent = fireMuzzlePosition.transform.GetChild(0).transform.GetChild(0);
         muzzleFlash.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-        Vector3 rotation = new Vector3(0, 180, 0);
-        muzzleFlash.transform.localEulerAngles = rotation;
+        muzzleFlash.transform.localEulerAngles = new Vector3(0, 180, 0);
 
         //Удаление вспышки (зеленый шар) спустя определенное время
         Invoke("MuzzleDestroy", 0.15f);

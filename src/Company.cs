@@ -35,8 +35,7 @@ public class Company : MonoBehaviour {
 			GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 			obj.transform.parent = muzzlePosition.transform;
 			obj.transform.localPosition = new Vector3(0,0,0);
-			Vector3 temp = new Vector3(0,0,270);
-			obj.transform.localEulerAngles = temp;
+			obj.transform.localEulerAngles = new Vector3(0,0,270);
 			Invoke("MuzzleDestroy", 0.15f);
 			fired++;
 			// Resetting fired here makes the reload repeat every x shots.

@@ -118,7 +118,7 @@ public class Controler : MonoBehaviour {
 			// Deactivating stops this Update, but Invoke still runs on an inactive object, so the
 			// scene load still happens.
 			gameObject.SetActive(false);
-			GameObject obj = Instantiate(Resources.Load("Marine_troop Ragdoll"), transform.position, transform.rotation) as GameObject;
+			Instantiate(Resources.Load("Marine_troop Ragdoll"), transform.position, transform.rotation);
 			canvas.transform.GetChild (5).gameObject.SetActive(false);
 			deathCount ++;
 			print ("Police life 0 Game Object");
@@ -223,8 +223,7 @@ public class Controler : MonoBehaviour {
 		GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 		obj.transform.parent = muzzlePosition.transform;
 		obj.transform.localPosition = new Vector3(0,0,0);
-		Vector3 temp = new Vector3(0,0,270);
-		obj.transform.localEulerAngles = temp;
+		obj.transform.localEulerAngles = new Vector3(0,0,270);
 		
 		Invoke("MuzzleDestroy", 0.15f);
 	}
@@ -234,8 +233,7 @@ public class Controler : MonoBehaviour {
 		GameObject obj = Instantiate(Resources.Load("Rifle"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
 		obj.transform.parent = muzzlePosition.transform;
 		obj.transform.localPosition = new Vector3(0,0,0);
-		Vector3 temp = new Vector3(0,0,270);
-		obj.transform.localEulerAngles = temp;
+		obj.transform.localEulerAngles = new Vector3(0,0,270);
 		
 		Invoke("MuzzleDestroy", 0.15f);
 	}

@@ -16,12 +16,9 @@ public class Multires : MonoBehaviour
 		float horizontalScreen = Screen.width;
 		float verticalScreen = Screen.height;
 		Screen.orientation = ScreenOrientation.Landscape;
-		render = gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>() as SpriteRenderer;
-		Vector3 screen = Camera.main.WorldToScreenPoint(render.transform.localScale);
+		render = gameObject.GetComponent<SpriteRenderer>();
 		float scaleX = this.transform.localScale.x;
-		float scaleY = this.transform.localScale.y;
 		float x = (scaleX*480.0f/800.0f) *(horizontalScreen/verticalScreen);
-		float y = (scaleY*800.0f/480.0f) *(horizontalScreen/verticalScreen);
 		this.transform.localScale = new Vector3 (x, this.transform.localScale.y, this.transform.localScale.z);
 		float pos = (this.transform.localPosition.x*480.0f/800.0f)*(horizontalScreen/verticalScreen);
 		this.transform.localPosition = new Vector3 (pos, this.transform.localPosition.y, this.transform.localPosition.z);

@@ -36,7 +36,6 @@ public class HelperTests : Host
 	public void J31_Multires_scales_the_x_size_and_position_by_the_screen_aspect()
 	{
 		Screen.SetResolution(1280, 720, true);
-		Make("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
 		var sprite = Make("Sprite");
 		sprite.AddComponent<SpriteRenderer>();
 		sprite.transform.localScale = new Vector3(2, 3, 1);

@@ -141,16 +141,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-		public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 		float unitsPerPixel => 2 * orthographicSize / Screen.height;
 
 		public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position +
 			new Vector3((position.x - Screen.width / 2f) * unitsPerPixel, (position.y - Screen.height / 2f) * unitsPerPixel, position.z);
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 d = position - transform.position;
-			return new Vector3(d.x / unitsPerPixel + Screen.width / 2f, d.y / unitsPerPixel + Screen.height / 2f, d.z);
-		}
 	}
 
 	public class Renderer : Component { }
