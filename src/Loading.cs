@@ -13,8 +13,7 @@ public class Loading : MonoBehaviour
 		PlayerPrefs.SetInt("AdColony",0);
 		PlayerPrefs.SetInt("ADAD",0);
 		PlayerPrefs.SetInt ("Setting",0);
-		// -1 is SleepTimeout.NeverSleep.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	public void LoadingBarMoment()
 	{

@@ -54,6 +54,11 @@ namespace UnityEngine
 
 	public enum ScreenOrientation { Portrait, Landscape }
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Screen
 	{
 		public static int width { get; private set; } = 800;
