@@ -15,12 +15,12 @@ public class ArrowPositionMap : MonoBehaviour {
 	private Transform jail;
 	public bool flag;
 	public int i;
-	public int y;
+	public int courtPath;
 	// Use this for initialization
 	void Start () {
-		// Integer Random.Range excludes the upper bound, so y is 0 or 1, choosing between the two
-		// court paths.
-		y = Random.Range(0,2);
+		// Integer Random.Range excludes the upper bound, so courtPath is 0 or 1, choosing between
+		// the two court paths.
+		courtPath = Random.Range(0,2);
 		i = 0;
 		if(PlayerPrefs.GetInt("SelectedCar") == 1){
 			currentcar = white;
@@ -51,7 +51,7 @@ public class ArrowPositionMap : MonoBehaviour {
 			return;
 		// i makes the reveal happen once even though flag is checked every frame.
 		if(i == 0){
-			if(y == 0)
+			if(courtPath == 0)
 				court2.gameObject.SetActive(true);
 			else
 				court.gameObject.SetActive(true);

@@ -7,18 +7,18 @@ public class Company : MonoBehaviour {
 	private AudioClip fire;
 	public GameObject muzzlePosition;
 	public int fired;
-	public int x;
-	public float y;
+	public int shotsPerReload;
+	public float firingDelay;
 	
 	void Start () {
 
 		aud = GetComponent<AudioSource>();
 		fire = Resources.Load("AK47") as AudioClip;
-		// x is 3 to 6 shots before a reload and y is 6 to 12 seconds before firing starts, both
-		// integers.
-		x = Random.Range(3, 7);
-		y = Random.Range(6, 13);
-		Invoke ("StartFirning", y);
+		// shotsPerReload is 3 to 6 shots before a reload and firingDelay is 6 to 12 seconds before
+		// firing starts, both integers.
+		shotsPerReload = Random.Range(3, 7);
+		firingDelay = Random.Range(6, 13);
+		Invoke ("StartFirning", firingDelay);
 		
 	}
 	
@@ -38,8 +38,8 @@ public class Company : MonoBehaviour {
 			obj.transform.localEulerAngles = new Vector3(0,0,270);
 			Invoke("MuzzleDestroy", 0.15f);
 			fired++;
-			// Resetting fired here makes the reload repeat every x shots.
-			if(fired == x){
+			// Resetting fired here makes the reload repeat every shotsPerReload shots.
+			if(fired == shotsPerReload){
 				fired = 0;
 				anim.SetBool("Reload", true);
 			}

@@ -123,8 +123,8 @@ public class Crash : MonoBehaviour {
 		if (col.gameObject.tag == "EndPoint")
 		{
 			gameObject.GetComponent<RigidbodyPause> ().pause = true;
-			// A y of 0 on the arrow chooses the second court camera for the finish shot.
-			if (arrow.transform.GetComponent<ArrowPositionMap> ().y==0)
+			// A courtPath of 0 on the arrow chooses the second court camera for the finish shot.
+			if (arrow.transform.GetComponent<ArrowPositionMap> ().courtPath==0)
 			{
 				courtCamera2.SetActive(true);
 			}

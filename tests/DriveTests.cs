@@ -130,7 +130,7 @@ public class DriveTests : Host
 			EngineHost.Clear();
 			PlayerPrefs.SetInt("waqt", waqt);
 			var van = Van();
-			van.arrow.GetComponent<ArrowPositionMap>().y = stars % 2;
+			van.arrow.GetComponent<ArrowPositionMap>().courtPath = stars % 2;
 			Touch(van, "OnTriggerEnter", Trigger("End", "EndPoint"));
 			Assert.True(Paused(van) && !On(van.steeringCamera));
 			Assert.Equal(stars % 2 == 0, On(van.courtCamera2) && !On(van.courtCamera));
@@ -161,6 +161,6 @@ public class DriveTests : Host
 		Near(cars[1].transform.forward, arrow.transform.forward);
 		cars[1].flag = true;
 		Frame();
-		Assert.Equal(new[] { arrow.y == 1, arrow.y == 0, true }, paths.Select(On));
+		Assert.Equal(new[] { arrow.courtPath == 1, arrow.courtPath == 0, true }, paths.Select(On));
 	}
 }

@@ -298,19 +298,19 @@ public class FightTests : Host
 		escort.anim = o.AddComponent<Animator>();
 		escort.muzzlePosition = Make("Muzzle");
 		Frame();
-		Assert.InRange(escort.x, 3, 6);
-		Assert.InRange(escort.y, 6, 12);
-		Seconds(escort.y - 0.1f);
+		Assert.InRange(escort.shotsPerReload, 3, 6);
+		Assert.InRange(escort.firingDelay, 6, 12);
+		Seconds(escort.firingDelay - 0.1f);
 		Assert.False(escort.anim.GetBool("Firing"));
 		Seconds(0.2f);
 		Assert.True(escort.anim.GetBool("Firing"));
-		for (int shot = 1; shot <= escort.x; shot++)
+		for (int shot = 1; shot <= escort.shotsPerReload; shot++)
 		{
 			Assert.False(escort.anim.GetBool("Reload"));
 			escort.FireMoment();
 		}
 		Assert.True(escort.anim.GetBool("Reload"));
-		Assert.Equal(escort.x, escort.muzzlePosition.transform.childCount);
+		Assert.Equal(escort.shotsPerReload, escort.muzzlePosition.transform.childCount);
 		Assert.Equal("Rifle(Clone)", escort.muzzlePosition.transform.GetChild(0).name);
 		Seconds(0.2f);
 		Assert.Equal(0, escort.muzzlePosition.transform.childCount);
@@ -322,7 +322,7 @@ public class FightTests : Host
 		Actions.deadCounter = 0;
 		escort.FireMoment();
 		Assert.False(escort.anim.GetBool("Firing"));
-		Assert.Equal(escort.x + 1, o.GetComponent<AudioSource>().OneShots.Count);
+		Assert.Equal(escort.shotsPerReload + 1, o.GetComponent<AudioSource>().OneShots.Count);
 	}
 
 	[Fact]
