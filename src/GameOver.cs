@@ -76,7 +76,7 @@ public class GameOver : MonoBehaviour
 	}
 	public void MainMenu()
 	{
-		tun ();
+		PlayClick ();
 		// The guard keeps GetChild(0) from throwing when adCamera has no children.
 		if(adCamera.transform.childCount != 0)
 		{
@@ -87,7 +87,7 @@ public class GameOver : MonoBehaviour
 	}
 	public void Restart()
 	{
-		tun ();
+		PlayClick ();
 		loading.SetActive(true);
 		if(adCamera.transform.childCount != 0)
 		{
@@ -97,7 +97,7 @@ public class GameOver : MonoBehaviour
 	}
 	public void Next()
 	{
-		tun ();
+		PlayClick ();
 		if(PlayerPrefs.GetInt("AdColony") == 0)
 		{
 			PlayerPrefs.SetInt("AdColony",1);
@@ -136,27 +136,27 @@ public class GameOver : MonoBehaviour
 	}
 	public void Facebook()
 	{
-		tun ();
+		PlayClick ();
 		Application.OpenURL ("https://www.facebook.com/examplegamepage");
 		rateUs.GetComponent<Animation>().CrossFade("Rate Us Go");	
 		PlayerPrefs.SetInt("RateUs",1);
 	}
 	public void GooglePlay()
 	{
-		tun ();
+		PlayClick ();
 		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.CityJail.Break.CounterAttack");
 		rateUs.GetComponent<Animation>().CrossFade("Rate Us Go");	
 		PlayerPrefs.SetInt("RateUs",1);
 	}
 	public void Cross()
 	{
-		tun ();
+		PlayClick ();
 		rateUs.GetComponent<Animation>().CrossFade("Rate Us Go");
 	}
 	/// <summary>
 	/// aud is assigned in Start, so this must not run before Start.
 	/// </summary>
-	public void tun()
+	public void PlayClick()
 	{
 		aud.PlayOneShot (click);
 	}

@@ -33,7 +33,7 @@ public class MainMenu : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			tun ();
+			PlayClick ();
 			quit.SetActive(true);
 		}
 	}
@@ -51,12 +51,12 @@ public class MainMenu : MonoBehaviour
 			AdMediator.showInterstitial();
 			loading.SetActive(true);
 		}
-		tun ();
+		PlayClick ();
 		Application.LoadLevel ("Vehicle Selection");
 	}
 	public void MoreGames()
 	{
-		tun ();
+		PlayClick ();
 		Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example+Games");
 	}
 	public void Sound()
@@ -72,7 +72,7 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			tun ();
+			PlayClick ();
 			PlayerPrefs.SetInt("Sound",0);
 			sou.SetActive(true);
 			mut.SetActive(false);
@@ -82,17 +82,17 @@ public class MainMenu : MonoBehaviour
 	}
 	public void Setting()
 	{
-		tun ();
+		PlayClick ();
 		transform.GetChild(2).gameObject.SetActive(true);
 	}
 	public void SettingClose()
 	{
-		tun ();
+		PlayClick ();
 		transform.GetChild(2).gameObject.SetActive(false);
 	}
 	public void Steering()
 	{
-		tun ();
+		PlayClick ();
 		// CarControl is 0 for steering, 1 for tilt and 2 for buttons. Each handler leaves exactly
 		// one of the three indicators active.
 		PlayerPrefs.SetInt("CarControl",0);
@@ -102,7 +102,7 @@ public class MainMenu : MonoBehaviour
 	}
 	public void Telt()
 	{
-		tun ();
+		PlayClick ();
 		PlayerPrefs.SetInt("CarControl",1);
 		steering.SetActive(false);
 		tilt.SetActive(true);
@@ -110,7 +110,7 @@ public class MainMenu : MonoBehaviour
 	}
 	public void ButtonContol()
 	{
-		tun ();
+		PlayClick ();
 		PlayerPrefs.SetInt("CarControl",2);
 		steering.SetActive(false);
 		tilt.SetActive(false);
@@ -118,15 +118,15 @@ public class MainMenu : MonoBehaviour
 	}
 	public void Yes()
 	{
-		tun ();
+		PlayClick ();
 		Application.Quit();
 	}
 	public void No()
 	{
-		tun ();
+		PlayClick ();
 		quit.SetActive(false);
 	}
-	public void tun()
+	public void PlayClick()
 	{
 		aud.PlayOneShot (click);
 	}

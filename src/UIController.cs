@@ -321,7 +321,7 @@ public class UIController : MonoBehaviour {
 		public void Open()
 		{
 			AdMediator.showInterstitial ();
-		tun();
+		PlayClick();
 		if (p == 0) 
 		{
 			transform.GetChild (16).GetComponent<Image> ().sprite=pla;
@@ -412,7 +412,7 @@ public class UIController : MonoBehaviour {
 		Time.timeScale = 0f;
 	}
 
-	public void tun()
+	public void PlayClick()
 	{
 		aud.PlayOneShot(click);
 	}

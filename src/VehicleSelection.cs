@@ -118,7 +118,7 @@ public class VehicleSelection : MonoBehaviour
 	{
 		if (i < 2) 
 		{
-			tun();
+			PlayClick();
 			// Hides the current car before changing i, so only one car is ever shown.
 			transform.GetChild(i).gameObject.SetActive(false);
 			 i++;
@@ -129,7 +129,7 @@ public class VehicleSelection : MonoBehaviour
 	{
 		if (i > 0) 
 		{
-			tun();
+			PlayClick();
 			transform.GetChild(i).gameObject.SetActive(false);
 			i--;
 			transform.GetChild(i).gameObject.SetActive(true);
@@ -142,7 +142,7 @@ public class VehicleSelection : MonoBehaviour
 	
 	public void Next()
 	{
-		tun();
+		PlayClick();
 		loading.SetActive(true);
 		print (PlayerPrefs.GetInt ("SelectedCar")+" Car number");
 		Application.LoadLevel("LevelSelection");
@@ -150,12 +150,12 @@ public class VehicleSelection : MonoBehaviour
 
 	public void Back()
 	{
-		tun();
+		PlayClick();
 		loading.SetActive(true);
 		Application.LoadLevel("MainMenu");
 	}
 
-	public void tun()
+	public void PlayClick()
 	{
 		aud.PlayOneShot(click);
 	}
